@@ -7,7 +7,6 @@ using UI.Dialogs;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.CrashLog;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class ColoringController : MonoBehaviour
@@ -197,7 +196,7 @@ public class ColoringController : MonoBehaviour
 
         state = GameState.COLORING;
 
-        Application.OpenURL("market://details?id=com.example.coloringbook.lite");
+        Application.OpenURL(Config.MARKET_RATING_URL);
     }
 
     public void DoNotRateMe()

@@ -1,4 +1,3 @@
-using PaintIn3D;
 
 /// <summary>
 /// Fixed catalogue of colouring pages. Every category and page is registered in the constructor, so
