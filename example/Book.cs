@@ -322,10 +322,15 @@ public class Book
         throw new ArgumentException("no open dialog has a button " + text);
     }
 
-    /// <summary>The state, the selected colour and the open dialog with its buttons.</summary>
+    /// <summary>The state, the selected colour, the page's zoom, the menu and the open dialog with its buttons.</summary>
     public string Status()
     {
-        string status = "state " + Controller.GetCurrentGameState() + ", colour " + SelectedColour() + "\n";
+        RectTransform page = Controller.image.rectTransform;
+        bool menuHidden = MenuAnimator.bools.TryGetValue("IsMenuVisible", out bool visible) && !visible;
+        string status = "state " + Controller.GetCurrentGameState() + ", colour " + SelectedColour() + "\n"
+            + "page scale " + page.localScale.x.ToString("0.###", CultureInfo.InvariantCulture) + " at " + page.localPosition
+            + ", menu " + (menuHidden ? "hidden" : "shown") + "\n";
+        if (Controller.LoveMeContainer.activeSelf) status += "rating prompt: click RateMe or DoNotRateMe\n";
         if (uDialog.openDialogs.Count > 0)
         {
             uDialog dialog = uDialog.openDialogs[uDialog.openDialogs.Count - 1];

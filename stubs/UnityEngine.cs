@@ -575,7 +575,11 @@ namespace UnityEngine
         /// <summary>How many times Play was called.</summary>
         public int playCount;
 
-        public void Play() => playCount++;
+        public void Play()
+        {
+            Debug.Log("Sound played");
+            playCount++;
+        }
     }
 
     public class Camera : Behaviour { }

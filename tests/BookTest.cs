@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the example's scene in a temporary data folder of its own and drives it with the host's
+/// commands, as a user would.
+/// </summary>
+public abstract class BookTest : IDisposable
+{
+    protected readonly string Data = Path.Combine(Path.GetTempPath(), "book-test-" + Guid.NewGuid().ToString("N"));
+    protected Book book;
+
+    protected BookTest()
+    {
+        Directory.CreateDirectory(Data);
+        Application.persistentDataPath = Data;
+        // Purchaser keeps its store in static fields, which would outlive the scene of the test before.
+        foreach (string name in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+        {
+            typeof(Purchaser).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+    }
+
+    public void Dispose()
+    {
+        Resources.folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+        Application.platform = RuntimePlatform.Android;
+        Directory.Delete(Data, true);
+    }
+
+    protected Book Start() => book = Book.Start(Data);
+
+    /// <summary>Runs the commands and returns what the host printed after the last one.</summary>
+    protected string Do(params string[] commands)
+    {
+        string output = "";
+        foreach (string command in commands)
+        {
+            output = book.Execute(command);
+            Assert.DoesNotContain("cannot do", output);
+        }
+        return output;
+    }
+
+    protected Texture2D Page => (Texture2D)book.Controller.image.texture;
+
+    protected Color32 Pixel(int x, int y) => Page.GetPixels32()[y * Page.width + x];
+
+    protected GameState State => book.Controller.GetCurrentGameState();
+
+    /// <summary>The screen point of a pixel of a 64x64 page in the scene's layout.</summary>
+    protected static string At(int x, int y) => FormattableString.Invariant($"{540 + (x - 31.5f) * 16.875f} {780 + (y - 31.5f) * 16.875f}");
+
+    protected static readonly Color32 White = new Color32(255, 255, 255, 255);
+    protected static readonly Color32 Black = new Color32(0, 0, 0, 255);
+
+    /// <summary>A size x size white picture with a black vertical line at x = line, as a PNG.</summary>
+    protected static byte[] PageWithLine(int size, int line)
+    {
+        var texture = new Texture2D(size, size);
+        var pixels = new Color32[size * size];
+        for (int i = 0; i < pixels.Length; i++) pixels[i] = i % size == line ? Black : White;
+        texture.SetPixels32(pixels);
+        return texture.EncodeToPNG();
+    }
+
+    protected static void AssertColour(Color32 expected, Color32 actual) => Assert.Equal(expected.ToString(), actual.ToString());
+}
