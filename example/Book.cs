@@ -117,6 +117,7 @@ public class Book
         Settings.ZoomToggle = Add<Toggle>("ZoomToggle", Settings.transform, 0, 100, 600, 120);
         Settings.OldIconsToggle = Add<Toggle>("OldIconsToggle", Settings.transform, 0, -100, 600, 120);
         Settings.BackButtonImage = Add<Image>("SettingsBackButton", Settings.transform, -460, 880, 120, 120);
+        Settings.MusicToggle.isOn = Settings.ZoomToggle.isOn = Settings.OldIconsToggle.isOn = true;
         Settings.MusicToggle.onValueChanged.AddListener(on => Settings.MusicChanged());
         Settings.ZoomToggle.onValueChanged.AddListener(on => Settings.ZoomChanged());
         Settings.OldIconsToggle.onValueChanged.AddListener(on => Settings.OldIconsChanged());
@@ -255,9 +256,10 @@ public class Book
                     return "unknown command: " + words[0] + "\n";
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is ArgumentException || e is FormatException || e is InvalidOperationException)
+        catch (Exception e) when (e is IndexOutOfRangeException || e is ArgumentException || e is FormatException
+            || e is InvalidOperationException || e is TargetInvocationException)
         {
-            return "cannot do '" + line.Trim() + "': " + e.Message + "\n";
+            return "cannot do '" + line.Trim() + "': " + (e.InnerException ?? e).Message + "\n";
         }
         return Status();
     }

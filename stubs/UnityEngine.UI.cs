@@ -68,8 +68,8 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// While enabled, a new aspectRatio sizes the rect to the largest rect of that ratio that fits in the
-    /// parent's rect, centred in it.
+    /// While enabled, it sizes the rect to the largest rect of its aspectRatio that fits in the parent's
+    /// rect, centred in it: when it is enabled and when the ratio changes.
     /// </summary>
     public class AspectRatioFitter : Behaviour
     {
@@ -81,18 +81,22 @@ namespace UnityEngine.UI
             set
             {
                 ratio = value;
-                if (!enabled) return;
-                Rect parent = ((RectTransform)transform.parent).rect;
-                float width = parent.width, height = parent.width / ratio;
-                if (height > parent.height)
-                {
-                    height = parent.height;
-                    width = height * ratio;
-                }
-                RectTransform rt = transform;
-                rt.rect = new Rect(-width * rt.pivot.x, -height * rt.pivot.y, width, height);
-                rt.anchoredPosition = Vector2.zero;
+                if (enabled) OnEnabled();
             }
+        }
+
+        internal override void OnEnabled()
+        {
+            Rect parent = ((RectTransform)transform.parent).rect;
+            float width = parent.width, height = parent.width / ratio;
+            if (height > parent.height)
+            {
+                height = parent.height;
+                width = height * ratio;
+            }
+            RectTransform rt = transform;
+            rt.rect = new Rect(-width * rt.pivot.x, -height * rt.pivot.y, width, height);
+            rt.anchoredPosition = Vector2.zero;
         }
     }
 

@@ -128,7 +128,7 @@ namespace UnityEngine
         public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
 
         /// <summary>The maximum is included.</summary>
-        public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + (max - min) * generator.Next(0x1000001) / 16777216f;
     }
 
     public static class Debug
@@ -428,7 +428,20 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
+        bool isEnabled = true;
+
+        public bool enabled
+        {
+            get => isEnabled;
+            set
+            {
+                bool enabling = value && !isEnabled;
+                isEnabled = value;
+                if (enabling) OnEnabled();
+            }
+        }
+
+        internal virtual void OnEnabled() { }
     }
 
     public class WaitForSeconds

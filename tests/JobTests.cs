@@ -343,6 +343,10 @@ public class JobTests : BookTest
         Do("tap 540 1700", "drag -100 0", "pinch 2");
         Assert.Equal(0.5f, page.localScale.x);
         Assert.Equal(270f, page.localPosition.x);
+
+        Do("click SettingsButtonClicked", "set ZoomToggle off", "click SettingsScreen.Hide", "tap " + At(10, 10), "pinch 2", "drag 100 0");
+        Assert.Equal(1f, page.localScale.x);
+        Assert.Equal(0f, page.localPosition.x);
     }
 
     [Fact]

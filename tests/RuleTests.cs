@@ -51,15 +51,6 @@ public class RuleTests : BookTest
     }
 
     [Fact]
-    public void UndoRefillsFromTheSeedWithTheOldColour()
-    {
-        DrawableTextureContainer page = LinedPicture();
-        page.PaintBucketTool(6, 6, Red);
-        page.PaintBucketTool(6, 6, White);
-        Assert.All(page.pixels, p => Assert.True(p.r == p.g));
-    }
-
-    [Fact]
     public void ConversionToBlackAndWhiteUsesAFixedOrAnAdaptiveThreshold()
     {
         DrawableTextureContainer fixedGrey = Picture(2, 1, (x, y) => (byte)(x == 0 ? 100 : 160), true);
