@@ -339,11 +339,7 @@ namespace UnityEngine
         /// <summary>Calls the named method, private ones too, on each behaviour of this object.</summary>
         public void SendMessage(string methodName, object value)
         {
-            foreach (Component component in components.ToArray())
-            {
-                component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    ?.Invoke(component, new[] { value });
-            }
+            foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour>()) PlayerLoop.Call(behaviour, methodName, value);
         }
     }
 
@@ -682,7 +678,8 @@ namespace UnityEngine
             return list;
         }
 
-        static void Call(MonoBehaviour b, string method, params object[] args)
+        /// <summary>Calls the named method of the behaviour, if it has one, as the engine calls its messages.</summary>
+        internal static void Call(MonoBehaviour b, string method, params object[] args)
         {
             MethodInfo info = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             try
