@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -59,15 +60,16 @@ public abstract class BookTest : IDisposable
     protected static readonly Color32 White = new Color32(255, 255, 255, 255);
     protected static readonly Color32 Black = new Color32(0, 0, 0, 255);
 
-    /// <summary>A size x size white picture with a black vertical line at x = line, as a PNG.</summary>
-    protected static byte[] PageWithLine(int size, int line)
+    /// <summary>A picture of that size whose pixel (x, y) has the colour given, row 0 at the bottom.</summary>
+    protected static Texture2D Picture(int width, int height, Func<int, int, Color32> colour)
     {
-        var texture = new Texture2D(size, size);
-        var pixels = new Color32[size * size];
-        for (int i = 0; i < pixels.Length; i++) pixels[i] = i % size == line ? Black : White;
-        texture.SetPixels32(pixels);
-        return texture.EncodeToPNG();
+        var texture = new Texture2D(width, height);
+        texture.SetPixels32(Enumerable.Range(0, width * height).Select(i => colour(i % width, i / width)).ToArray());
+        return texture;
     }
+
+    /// <summary>A size x size white picture with a black vertical line at x = line, as a PNG.</summary>
+    protected static byte[] PageWithLine(int size, int line) => Picture(size, size, (x, y) => x == line ? Black : White).EncodeToPNG();
 
     protected static void AssertColour(Color32 expected, Color32 actual) => Assert.Equal(expected.ToString(), actual.ToString());
 }

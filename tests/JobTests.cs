@@ -158,8 +158,7 @@ public class JobTests : BookTest
             File.Copy(file, copy);
         }
         File.WriteAllBytes(Path.Combine(art, "BW", "easy_animals_02.bytes"), PageWithLine(64, 32));
-        var colored = new Texture2D(64, 64);
-        colored.SetPixels32(Enumerable.Range(0, 64 * 64).Select(i => i % 64 < 32 ? Green : Blue).ToArray());
+        Texture2D colored = Picture(64, 64, (x, y) => x < 32 ? Green : Blue);
         File.WriteAllBytes(Path.Combine(art, "BW", "colored_easy_animals_02.bytes"), colored.EncodeToPNG());
         Resources.folder = art;
         Start();
@@ -234,14 +233,12 @@ public class JobTests : BookTest
         Assert.True(AndroidJavaObject.storagePermissionGranted);
 
         // A grey gradient with a darker frame: the frame turns black, the gradient white.
-        var picture = new Texture2D(80, 60);
-        picture.SetPixels32(Enumerable.Range(0, 80 * 60).Select(i =>
+        Texture2D picture = Picture(80, 60, (x, y) =>
         {
-            int x = i % 80, y = i / 80;
             byte grey = (byte)(100 + x);
             bool frame = (x == 20 || x == 60) && y >= 15 && y <= 45 || (y == 15 || y == 45) && x >= 20 && x <= 60;
             return frame ? new Color32((byte)(grey / 2), (byte)(grey / 2), (byte)(grey / 2), 255) : new Color32(grey, grey, grey, 255);
-        }).ToArray());
+        });
         string path = Path.Combine(Data, "picture.png");
         File.WriteAllBytes(path, picture.EncodeToPNG());
 

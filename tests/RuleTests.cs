@@ -14,9 +14,7 @@ public class RuleTests : BookTest
     /// <summary>A container of a picture whose pixels have the given greys, row 0 at the bottom.</summary>
     static DrawableTextureContainer Picture(int width, int height, System.Func<int, int, byte> grey, bool toBW = false, bool bradley = false)
     {
-        var texture = new Texture2D(width, height);
-        texture.SetPixels32(Enumerable.Range(0, width * height)
-            .Select(i => { byte g = grey(i % width, i / width); return new Color32(g, g, g, 255); }).ToArray());
+        Texture2D texture = Picture(width, height, (x, y) => { byte g = grey(x, y); return new Color32(g, g, g, 255); });
         return new DrawableTextureContainer(texture, toBW, bradley);
     }
 
