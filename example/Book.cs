@@ -217,7 +217,10 @@ public class Book
                     break;
                 case "escape":
                     Input.heldKeys.Add(KeyCode.Escape);
+                    Input.keysDown.Add(KeyCode.Escape);
                     Frames(1);
+                    Input.keysDown.Clear();
+                    Frames(words.Length > 1 ? int.Parse(words[1]) - 1 : 0);
                     Input.heldKeys.Clear();
                     break;
                 case "pause":
@@ -331,6 +334,7 @@ public class Book
         bool menuHidden = MenuAnimator.bools.TryGetValue("IsMenuVisible", out bool visible) && !visible;
         string status = "state " + Controller.GetCurrentGameState() + ", colour " + SelectedColour() + "\n"
             + "page scale " + page.localScale.x.ToString("0.###", CultureInfo.InvariantCulture) + " at " + page.localPosition
+            + (Controller.ColoringPageContainer.activeSelf ? "" : " (hidden)")
             + ", menu " + (menuHidden ? "hidden" : "shown") + "\n";
         if (Controller.LoveMeContainer.activeSelf) status += "rating prompt: click RateMe or DoNotRateMe\n";
         if (uDialog.openDialogs.Count > 0)

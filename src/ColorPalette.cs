@@ -160,7 +160,7 @@ public class ColorPalette
         //rgb(226, 23, 42)
         Palette.Add(new Color32(226, 23, 42, 255));
 
-        Palette.Add(new Color32(117, 172, 226, 225));
+        Palette.Add(new Color32(117, 172, 226, 255));
 
         //#a4bf18
         //rgb(164, 191, 24)

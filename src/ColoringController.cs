@@ -349,20 +349,24 @@ public class ColoringController : MonoBehaviour
         PlayClickSound();
         HideColoringPagesPicker();
         ColoringPageContainer.SetActive(false);
-        ImportObject.RequestAnImage("import.png", (filename) =>
+        if (!ImportObject.RequestAnImage("import.png", (filename) =>
         {
             Debug.Log("Filename:" + filename);
             Texture2D texture = null;
-            // If the file does not exist, the callback does nothing, so the page container stays
-            // hidden.
+            // If the file does not exist, the texture stays null and the page container is shown
+            // again.
             if (File.Exists(filename) == true)
             {
                 byte[] bytes = File.ReadAllBytes(filename);
                 texture = new Texture2D(16, 16);
                 texture.LoadImage(bytes);
-                ImportOwnImageWhenTextureIsLoaded(texture);
             }
-        });
+            ImportOwnImageWhenTextureIsLoaded(texture);
+        }))
+        {
+            // Without storage permission no picture was asked for, so the page is shown again.
+            ColoringPageContainer.SetActive(true);
+        }
     }
 
     public void StoreClicked()
@@ -814,15 +818,16 @@ public class ColoringController : MonoBehaviour
         }
 
         // The current work is saved under its old name before myWorksFileName is replaced. Save
-        // errors are ignored so that switching pages still goes ahead.
+        // errors are only logged so that switching pages still goes ahead.
         if (drawableTextureContainer != null)
         {
             try
             {
                 localFilesController.SaveMyWorksImage(drawableTextureContainer.getTexture(), myWorksFileName);
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
+                Debug.Log("SaveMyWorksImage failed on InitWithNamedResource:\n" + e.Message + "\n" + e.InnerException);
             }
         }
 
@@ -1110,7 +1115,7 @@ public class ColoringController : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (state == GameState.COLORING)
             {

@@ -62,8 +62,8 @@ public class LocalFilesController {
 	public void SaveLastColoringPage(Texture2D tex) {
 		try {
 			string filePath = Path.Combine(Application.persistentDataPath, "last_coloring.png");
-			FileStream fileStream = File.Create(filePath);
 			byte[] bytesToEncode = tex.EncodeToPNG();
+			FileStream fileStream = File.Create(filePath);
 			BinaryWriter binaryWriter = new BinaryWriter(fileStream);
 			binaryWriter.Write(bytesToEncode);
 			binaryWriter.Close();
@@ -81,8 +81,8 @@ public class LocalFilesController {
 		
 		
 			string filePath = Path.Combine(Application.persistentDataPath, "myworks_" + page_name + ".png");
-			FileStream fileStream = File.Create(filePath);
 			byte[] bytesToEncode = tex.EncodeToPNG();
+			FileStream fileStream = File.Create(filePath);
 			BinaryWriter binaryWriter = new BinaryWriter(fileStream);
 			binaryWriter.Write(bytesToEncode);
 			binaryWriter.Close();

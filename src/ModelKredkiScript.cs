@@ -104,7 +104,7 @@ public class ModelKredkiScript : MonoBehaviour {
 	{		
 		selected = false;
 		RectTransform t = GetComponent<RectTransform> ();
-		t.localScale = new Vector3 (1.5f,1.0f,1.0f);
+		t.localScale = Vector3.one;
 	}
 
 	private Color32 NextColor()

@@ -80,7 +80,7 @@ public class Przydasie {
 
 	public static Color32 RandomColor32()
 	{
-		return new Color32 ((byte)Random.Range (0, 255),(byte) Random.Range(0, 255),(byte) Random.Range(0, 255), 255);
+		return new Color32 ((byte)Random.Range (0, 256),(byte) Random.Range(0, 256),(byte) Random.Range(0, 256), 255);
 	}
 
 	public static Color RandomColor()

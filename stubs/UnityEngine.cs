@@ -182,7 +182,11 @@ namespace UnityEngine
         /// <summary>The keys that the host holds down for the current frame.</summary>
         public static readonly HashSet<KeyCode> heldKeys = new HashSet<KeyCode>();
 
+        /// <summary>Those of them that the host pressed in the current frame.</summary>
+        public static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+
         public static bool GetKey(KeyCode key) => heldKeys.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
     }
 
     public static class PlayerPrefs
@@ -617,6 +621,7 @@ namespace UnityEngine
             Time.time = 0;
             Time.frameCount = 0;
             Input.heldKeys.Clear();
+            Input.keysDown.Clear();
             Application.targetFrameRate = -1;
             Application.openedURL = null;
             Application.quitRequested = false;

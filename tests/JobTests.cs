@@ -88,7 +88,10 @@ public class JobTests : BookTest
         Assert.True(Crayon(7).IsSelected);
         Assert.Equal(1.5f, Crayon(7).transform.localScale.y);
         Assert.False(Crayon(1).IsSelected);
-        Assert.Equal(1f, Crayon(1).transform.localScale.y);
+        Assert.Equal(Vector3.one, Crayon(1).transform.localScale);
+
+        Do("crayon 42");
+        AssertColour(new Color32(117, 172, 226, 255), book.SelectedColour());
     }
 
     [Fact]
@@ -231,6 +234,11 @@ public class JobTests : BookTest
         Do("permission off", "click ImportOwnImageClicked");
         Assert.Equal("Storage access needed", PaperPlaneTools.Alert.shown.title);
         Assert.True(AndroidJavaObject.storagePermissionGranted);
+        Assert.True(book.Controller.ColoringPageContainer.activeSelf);
+
+        // A picker that hands back no picture leaves the page shown.
+        Do("gallery " + Path.Combine(Data, "none.png"), "click ImportOwnImageClicked");
+        Assert.True(book.Controller.ColoringPageContainer.activeSelf);
 
         // A grey gradient with a darker frame: the frame turns black, the gradient white.
         Texture2D picture = Picture(80, 60, (x, y) =>
@@ -457,11 +465,11 @@ public class JobTests : BookTest
     public void J18_EscapeStepsBackOrQuitsByState()
     {
         Start();
-        Do("click OpenColoringPagesBrowserClick", "pick 0", "escape");
+        Do("click OpenColoringPagesBrowserClick", "pick 0", "escape 3");
         Assert.Equal(5, Grid.childCount);
         Do("escape");
         Assert.Equal(GameState.COLORING, State);
-        Do("click SettingsButtonClicked", "escape");
+        Do("click SettingsButtonClicked", "escape 2");
         Assert.False(book.Settings.gameObject.activeSelf);
         Do("click ShowInfoScreen", "escape");
         Assert.False(book.Info.gameObject.activeSelf);
