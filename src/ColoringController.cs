@@ -1103,6 +1103,15 @@ public class ColoringController : MonoBehaviour
         touchSkipFrame = 5;
         precoloredSource = null;
         Texture2D tex = localFilesController.LoadImage(filename);
+        // The page being left is saved under its old name, as on the other page changes.
+        try
+        {
+            localFilesController.SaveMyWorksImage(drawableTextureContainer.getTexture(), myWorksFileName);
+        }
+        catch (System.Exception e)
+        {
+            Debug.Log("SaveMyWorksImage failed on LoadMyWorksFile:\n" + e.Message + "\n" + e.InnerException);
+        }
         myWorksFileName = localFilesController.ConvertFilenameToPageName(filename);
         InitWithTexture(tex, false, false);
         HideColoringPagesPicker();

@@ -200,8 +200,10 @@ public class JobTests : BookTest
         Do("pick 1");
         AssertColour(Red, Pixel(10, 10));
 
+        Assert.True(File.Exists(Path.Combine(Data, "myworks_easy_animals_02.png")));
+
         Do("crayon 7", "tap " + At(10, 10), "pause");
-        Assert.Equal(2, Directory.GetFiles(Data, "myworks_*.png").Length);
+        Assert.Equal(3, Directory.GetFiles(Data, "myworks_*.png").Length);
         var reread = new Texture2D(1, 1);
         reread.LoadImage(File.ReadAllBytes(saved[0]));
         AssertColour(Blue, reread.GetPixels32()[10 * 64 + 10]);
