@@ -63,8 +63,8 @@ public class FillAlgorithm {
 		// left partly filled, yet the method still returns true.
 		int max_steps = 256000;
 
-		Queue<imgPixel> cuurentPixels = new Queue<imgPixel>();
-		cuurentPixels.Enqueue(new imgPixel(x, y));
+		Queue<imgPixel> currentPixels = new Queue<imgPixel>();
+		currentPixels.Enqueue(new imgPixel(x, y));
 
 
 		do {
@@ -72,7 +72,7 @@ public class FillAlgorithm {
 				break;
 			}
 
-			imgPixel current_pixel = cuurentPixels.Dequeue();
+			imgPixel current_pixel = currentPixels.Dequeue();
 			
 			// A queued seed may already have been painted by another span. It then no longer
 			// matches the origin colour and is skipped.
@@ -80,19 +80,19 @@ public class FillAlgorithm {
 				image.pixels[ current_pixel.x+image.offsetTable[current_pixel.y] ] = color;
 
 				bool up = true;		// Zezwala na zapamietanie kolejnego pixela w góre	
-				bool down = true;	// Zezwala na zapamietanie kolejnego pixela w dó³
+				bool down = true;	// Zezwala na zapamietanie kolejnego pixela w dół
 
-				#region Czy zapamiêtaæ góre i dó³
+				#region Czy zapamiętać góre i dół
 				// Here "up" means y+1. When the pixel directly above or below is queued, the
 				// matching flag is cleared so the span walks do not queue the same neighbouring
 				// run again.
 				if (current_pixel.y+1 < height && compare(image.pixels[ current_pixel.x+image.offsetTable[current_pixel.y+1] ], originColor)) {
-					cuurentPixels.Enqueue(new imgPixel(current_pixel.x, current_pixel.y+1));
+					currentPixels.Enqueue(new imgPixel(current_pixel.x, current_pixel.y+1));
 					up = false;
 				}
 
 				if (current_pixel.y-1 >= 0 && compare(image.pixels[ current_pixel.x+image.offsetTable[current_pixel.y-1] ], originColor)) {
-					cuurentPixels.Enqueue(new imgPixel(current_pixel.x, current_pixel.y-1));
+					currentPixels.Enqueue(new imgPixel(current_pixel.x, current_pixel.y-1));
 					down = false;
 				}
 				#endregion
@@ -109,11 +109,11 @@ public class FillAlgorithm {
 					if (compare(image.pixels[ x1+image.offsetTable[current_pixel.y] ], originColor)) {
 						image.pixels[ x1+image.offsetTable[current_pixel.y] ] = color;
 
-						// Czy tutaj wrzucaæ kwadraty?
+						// Czy tutaj wrzucać kwadraty?
 						if (current_pixel.y > 0) {
 							if (compare(image.pixels[ x1+image.offsetTable[current_pixel.y-1] ], originColor)) {
 								if (can_down) {
-									cuurentPixels.Enqueue(new imgPixel(x1, current_pixel.y-1));
+									currentPixels.Enqueue(new imgPixel(x1, current_pixel.y-1));
 									can_down = false;
 								}
 							} else {
@@ -123,7 +123,7 @@ public class FillAlgorithm {
 						if (current_pixel.y < height-1) {
 							if (compare(image.pixels[ x1+image.offsetTable[current_pixel.y+1] ], originColor)) {
 								if (can_up) {
-									cuurentPixels.Enqueue(new imgPixel(x1, current_pixel.y+1));
+									currentPixels.Enqueue(new imgPixel(x1, current_pixel.y+1));
 									can_up = false;
 								}
 							} else {
@@ -146,11 +146,11 @@ public class FillAlgorithm {
 					if (compare(image.pixels[ x1+image.offsetTable[current_pixel.y] ], originColor)) {
 						image.pixels[ x1+image.offsetTable[current_pixel.y] ] = color;
 
-						// Czy tutaj wrzucaæ kwadraty?
+						// Czy tutaj wrzucać kwadraty?
 						if (current_pixel.y > 0) {
 							if (compare(image.pixels[ x1+image.offsetTable[current_pixel.y-1] ], originColor)) {
 								if (can_down) {
-									cuurentPixels.Enqueue(new imgPixel(x1, current_pixel.y-1));
+									currentPixels.Enqueue(new imgPixel(x1, current_pixel.y-1));
 									can_down = false;
 								}
 							} else {
@@ -160,7 +160,7 @@ public class FillAlgorithm {
 						if (current_pixel.y < height-1) {
 							if (compare(image.pixels[ x1+image.offsetTable[current_pixel.y+1] ], originColor)) {
 								if (can_up) {
-									cuurentPixels.Enqueue(new imgPixel(x1, current_pixel.y+1));
+									currentPixels.Enqueue(new imgPixel(x1, current_pixel.y+1));
 									can_up = false;
 								}
 							} else {
@@ -178,7 +178,7 @@ public class FillAlgorithm {
 			} else {
 
 			}
-		} while(cuurentPixels.Count > 0);
+		} while(currentPixels.Count > 0);
 
 
 		// MARK AS DIRTY
