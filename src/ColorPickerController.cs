@@ -44,8 +44,8 @@ public class ColorPickerController {
 		parent.ChangeColor(color);
 		// Clears the mark on every crayon, including the one that was just clicked. None stays
 		// marked by this method.
-		foreach(ModelKredkiScript krzych in kredki) {
-			krzych.MarkDeselected();
+		foreach(ModelKredkiScript kredka in kredki) {
+			kredka.MarkDeselected();
 		}
 	}
 

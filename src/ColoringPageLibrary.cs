@@ -64,8 +64,8 @@ public class ColoringPageLibrary {
     /// Names are compared case-sensitively; a duplicate throws instead of merging the pages.
     /// </summary>
     public void AddCategory(ColoringPageCategory category) {
-        foreach (var arg in Categories) {
-            if (arg.Name.Equals(category.Name)) {
+        foreach (var existing in Categories) {
+            if (existing.Name.Equals(category.Name)) {
                 throw new DuplicatedColoringCategoryException(category.Name);
             }
         }
@@ -90,9 +90,9 @@ public class ColoringPageLibrary {
     /// must be added before their pages.
     /// </summary>
     public void AddColoringPage(string _categoryName, ColoringPage _page) {
-        foreach (var arg in Categories) {
-            if (arg.Name.Equals(_categoryName)) {
-                arg.Pages.Add(_page);
+        foreach (var category in Categories) {
+            if (category.Name.Equals(_categoryName)) {
+                category.Pages.Add(_page);
                 return;
             }
         }

@@ -33,7 +33,7 @@ public class PlrenvatiaUnityPlugins {
 		obj.Call("requestStoragePermission", rationale);
 	}
 
-	public static bool SaveTexture(string rationale, string trylatenote, byte[] data, string title, string description) {
+	public static bool SaveTexture(string rationale, string tryLaterNote, byte[] data, string title, string description) {
 		AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject context = activity.Call<AndroidJavaObject> ("getApplicationContext");
@@ -42,6 +42,6 @@ public class PlrenvatiaUnityPlugins {
 		obj.Call ("init", context, activity);
 		// The C# byte array is passed to Java as a byte array, and the plugin's boolean result is
 		// returned unchanged.
-		return obj.Call<bool>("saveTextureToGallery", rationale, trylatenote, data, title, description);
+		return obj.Call<bool>("saveTextureToGallery", rationale, tryLaterNote, data, title, description);
 	}
 }
