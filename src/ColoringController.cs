@@ -324,10 +324,10 @@ public class ColoringController : MonoBehaviour
         colorPickerController.EnableEasyColoring();
         // The pre-coloured copy is loaded before InitWithNamedResource. Easy colouring stays on
         // here; the other page paths turn it off.
-        TextAsset bytes = Resources.Load("BW/" + p.ColoredResourceName) as TextAsset;
+        TextAsset textAsset = Resources.Load("BW/" + p.ColoredResourceName) as TextAsset;
 
         Texture2D texture = new Texture2D(1, 1);
-        texture.LoadImage(bytes.bytes);
+        texture.LoadImage(textAsset.bytes);
         precoloredSource = new DrawableTextureContainer(texture, false, true);
 
         // This stops the tap that picked the page from also filling the new page.
@@ -714,7 +714,6 @@ public class ColoringController : MonoBehaviour
             state = GameState.COLORING_PAGES_BROWSER;
 
             PagesPicker.SetActive(true);
-            coloringPagePickerController = null;
             coloringPagePickerController = new ColoringPagePickerController(this);
         }
     }
@@ -806,8 +805,8 @@ public class ColoringController : MonoBehaviour
             colorPickerController.DisableEasyColoring();
         }
         
-        ColoringPage randomLine = library.RandomPage();
-        InitWithNamedResource(randomLine.ResourceName, true);
+        ColoringPage randomPage = library.RandomPage();
+        InitWithNamedResource(randomPage.ResourceName, true);
     }
 
     private void InitWithNamedResource(string resourceName, bool isARandomPick)
@@ -845,10 +844,10 @@ public class ColoringController : MonoBehaviour
             }
         }
 
-        TextAsset bytes = Resources.Load("BW/" + resourceName) as TextAsset;
+        TextAsset textAsset = Resources.Load("BW/" + resourceName) as TextAsset;
 
         Texture2D texture = new Texture2D(1, 1);
-        texture.LoadImage(bytes.bytes);
+        texture.LoadImage(textAsset.bytes);
         InitWithTexture(texture, true, false);
     }
 
@@ -910,7 +909,7 @@ public class ColoringController : MonoBehaviour
                 {
                     if (touchSkipFrame == 0)
                     {
-                        Vector2 coords = Vector2.zero;
+                        Vector2 coords;
                         if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(image.GetComponent<RectTransform>(), obj.ScreenPosition, MyCamera, out coords))
                         {
                             return;
@@ -1049,8 +1048,8 @@ public class ColoringController : MonoBehaviour
                     return;
                 }
 
-                bool colors = drawableTextureContainer.PaintBucketTool(x, y, this.selectedColor);
-                if (colors)
+                bool filled = drawableTextureContainer.PaintBucketTool(x, y, this.selectedColor);
+                if (filled)
                 {
                     PlayClickSound();
                 }
@@ -1172,8 +1171,7 @@ public class ColoringController : MonoBehaviour
             this.touchSkipFrame--;
         }
 
-        bool doUpdate = true;
-        if (doUpdate==true && this.state == GameState.COLORING && this.isZoomEnabled == true && this.touchStartedOverMenu == false)
+        if (this.state == GameState.COLORING && this.isZoomEnabled == true && this.touchStartedOverMenu == false)
         {
 			// The scale is multiplied by the pinch factor each frame, then clamped to 0.5..5.
 			if (LeanTouch.PinchScale != 1.0f)

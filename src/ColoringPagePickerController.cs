@@ -298,7 +298,7 @@ public class ColoringPagePickerController {
 
     private void AddSingleColoringPage() {
         if (NeedToAddColoringPages) {
-            // A category with no pages never matches the end test at 286 once ColoringPageID
+            // A category with no pages never matches the end test below once ColoringPageID
             // passes Count, so the flag stays set; the bounds check here keeps that from indexing
             // out of range.
             if (ColoringPageID < categoryToDisplay.Pages.Count) {
