@@ -29,18 +29,15 @@ public class Przydasie {
 	{
 		Debug.Log ("RecordPageSelection");
 
-		int totalcount = 0;
-
-		totalcount = PlayerPrefs.GetInt (Config.PAGES_COLORED_PREFNAME);
+		int totalcount = PlayerPrefs.GetInt (Config.PAGES_COLORED_PREFNAME);
 
 		totalcount++;
 
 		if (totalcount % 10 == 1)
 		{
-			string eventname = "page_started";
 			System.Collections.Generic.Dictionary<string,object> eventdata = new System.Collections.Generic.Dictionary<string, object> ();
 			eventdata.Add ("count", totalcount);		
-			UnityEngine.Analytics.Analytics.CustomEvent(eventname, eventdata);
+			UnityEngine.Analytics.Analytics.CustomEvent("page_started", eventdata);
 		}
 
 		PlayerPrefs.SetInt (Config.PAGES_COLORED_PREFNAME, totalcount);
@@ -50,18 +47,15 @@ public class Przydasie {
 	{
 		Debug.Log ("RecordRandomPageSelection");
 
-		int totalcount = 0;
-
-		totalcount = PlayerPrefs.GetInt (Config.RANDOMPAGES_COLORED_PREFNAME);
+		int totalcount = PlayerPrefs.GetInt (Config.RANDOMPAGES_COLORED_PREFNAME);
 
 		totalcount++;
 
 		if (totalcount % 10 == 1)
 		{
-			string eventname = "random_page_started";
 			System.Collections.Generic.Dictionary<string,object> eventdata = new System.Collections.Generic.Dictionary<string, object> ();
 			eventdata.Add ("count", totalcount);		
-			UnityEngine.Analytics.Analytics.CustomEvent(eventname, eventdata);
+			UnityEngine.Analytics.Analytics.CustomEvent("random_page_started", eventdata);
 		}
 
 		PlayerPrefs.SetInt (Config.RANDOMPAGES_COLORED_PREFNAME, totalcount);
@@ -118,23 +112,19 @@ public class Przydasie {
 
 	public static Color Color32ToColor(Color32 c)
 	{
-		return new Color ( (float)c.r / 255.0f,
-						   (float)c.g / 255.0f,
-						   (float)c.b / 255.0f,
-						   (float)c.a / 255.0f);
+		return new Color ( c.r / 255.0f,
+						   c.g / 255.0f,
+						   c.b / 255.0f,
+						   c.a / 255.0f);
 	}
 
 	public static Color32 ColorToColor32 (Color c)
 	{
-		float rr = c.r * 255.0f;
-		float gg = c.g * 255.0f;
-		float bb = c.b * 255.0f;
-
 		return new Color32 (
-		   	(byte)rr,
-		    (byte)gg,
-		    (byte)bb, 
-			(byte)255);
+		   	(byte)(c.r * 255.0f),
+		    (byte)(c.g * 255.0f),
+		    (byte)(c.b * 255.0f),
+			255);
 	}
 
 	public static Sprite SpriteFromTexture2D(Texture2D tex)
