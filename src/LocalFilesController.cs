@@ -48,8 +48,7 @@ public class LocalFilesController {
 	/// ".../myworks_cat.png" gives "cat". A name without "myworks_" makes Substring throw.
 	/// </summary>
 	public string ConvertFilenameToPageName(string filename) {
-		string search = filename;
-		search = search.Substring(search.LastIndexOf("myworks_"));
+		string search = filename.Substring(filename.LastIndexOf("myworks_"));
 		search = search.Replace("myworks_", string.Empty);
 		search = search.Replace(".png", string.Empty);
 		Debug.Log("ConvertFilenameToPageName: " + filename + " -> " + search);
