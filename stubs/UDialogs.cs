@@ -1,5 +1,6 @@
 // Stand-in for uDialog, the dialog library (UI.Dialogs): a dialog is listed as open from NewDialog
-// until Close; its setters keep their values, and the host presses a button by its text.
+// until Close; the setters of its look change nothing, as nothing is drawn, and the host presses a
+// button by its text.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,12 +15,6 @@ namespace UI.Dialogs
         public static readonly List<uDialog> openDialogs = new List<uDialog>();
         public readonly List<KeyValuePair<string, Action<uDialog>>> buttons = new List<KeyValuePair<string, Action<uDialog>>>();
         public string contentText = "";
-        public bool showTitle = true;
-        public bool shown;
-        public eThemeImageSet themeImageSet;
-        public string colorScheme;
-        public float width, height, buttonWidth, buttonHeight;
-        public int contentFontSize, buttonFontSize;
 
         public static uDialog NewDialog(string prefabName)
         {
@@ -36,7 +31,6 @@ namespace UI.Dialogs
 
         public uDialog Show(bool show)
         {
-            shown = show;
             return this;
         }
 
@@ -58,47 +52,11 @@ public static class uDialog_Fluent
         return dialog;
     }
 
-    public static UI.Dialogs.uDialog SetThemeImageSet(this UI.Dialogs.uDialog dialog, UI.Dialogs.eThemeImageSet set)
-    {
-        dialog.themeImageSet = set;
-        return dialog;
-    }
-
-    public static UI.Dialogs.uDialog SetShowTitle(this UI.Dialogs.uDialog dialog, bool show)
-    {
-        dialog.showTitle = show;
-        return dialog;
-    }
-
-    public static UI.Dialogs.uDialog SetDimensions(this UI.Dialogs.uDialog dialog, float width, float height)
-    {
-        dialog.width = width;
-        dialog.height = height;
-        return dialog;
-    }
-
-    public static UI.Dialogs.uDialog SetColorScheme(this UI.Dialogs.uDialog dialog, string scheme)
-    {
-        dialog.colorScheme = scheme;
-        return dialog;
-    }
-
-    public static UI.Dialogs.uDialog SetContentFontSize(this UI.Dialogs.uDialog dialog, int size)
-    {
-        dialog.contentFontSize = size;
-        return dialog;
-    }
-
-    public static UI.Dialogs.uDialog SetButtonSize(this UI.Dialogs.uDialog dialog, float width, float height)
-    {
-        dialog.buttonWidth = width;
-        dialog.buttonHeight = height;
-        return dialog;
-    }
-
-    public static UI.Dialogs.uDialog SetButtonFontSize(this UI.Dialogs.uDialog dialog, int size)
-    {
-        dialog.buttonFontSize = size;
-        return dialog;
-    }
+    public static UI.Dialogs.uDialog SetThemeImageSet(this UI.Dialogs.uDialog dialog, UI.Dialogs.eThemeImageSet set) => dialog;
+    public static UI.Dialogs.uDialog SetShowTitle(this UI.Dialogs.uDialog dialog, bool show) => dialog;
+    public static UI.Dialogs.uDialog SetDimensions(this UI.Dialogs.uDialog dialog, float width, float height) => dialog;
+    public static UI.Dialogs.uDialog SetColorScheme(this UI.Dialogs.uDialog dialog, string scheme) => dialog;
+    public static UI.Dialogs.uDialog SetContentFontSize(this UI.Dialogs.uDialog dialog, int size) => dialog;
+    public static UI.Dialogs.uDialog SetButtonSize(this UI.Dialogs.uDialog dialog, float width, float height) => dialog;
+    public static UI.Dialogs.uDialog SetButtonFontSize(this UI.Dialogs.uDialog dialog, int size) => dialog;
 }
