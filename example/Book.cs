@@ -216,12 +216,11 @@ public class Book
                     Frames(1);
                     break;
                 case "escape":
-                    Input.heldKeys.Add(KeyCode.Escape);
+                    // Only the first frame of the hold is a press; the frames after it are not.
                     Input.keysDown.Add(KeyCode.Escape);
                     Frames(1);
                     Input.keysDown.Clear();
                     Frames(words.Length > 1 ? int.Parse(words[1]) - 1 : 0);
-                    Input.heldKeys.Clear();
                     break;
                 case "pause":
                     PlayerLoop.Pause(true);

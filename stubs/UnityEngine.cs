@@ -179,13 +179,9 @@ namespace UnityEngine
 
     public static class Input
     {
-        /// <summary>The keys that the host holds down for the current frame.</summary>
-        public static readonly HashSet<KeyCode> heldKeys = new HashSet<KeyCode>();
-
-        /// <summary>Those of them that the host pressed in the current frame.</summary>
+        /// <summary>The keys that the host pressed in the current frame.</summary>
         public static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key) => heldKeys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
     }
 
@@ -620,7 +616,6 @@ namespace UnityEngine
             destroyed.Clear();
             Time.time = 0;
             Time.frameCount = 0;
-            Input.heldKeys.Clear();
             Input.keysDown.Clear();
             Application.targetFrameRate = -1;
             Application.openedURL = null;
