@@ -482,15 +482,8 @@ public class ColoringController : MonoBehaviour
         }
         else
         {
-            try
-            {
-                // The page being replaced is saved before the import takes over myWorksFileName.
-                localFilesController.SaveMyWorksImage(drawableTextureContainer.getTexture(), myWorksFileName);
-            }
-            catch (System.Exception e)
-            {
-                Debug.Log("SaveMyWorksImage failed on ImportOwnImageClicked:\n" + e.Message + "\n" + e.InnerException);
-            }
+            // The page being replaced is saved before the import takes over myWorksFileName.
+            SaveMyWorksPageBeingLeft("ImportOwnImageClicked");
 
             // The name is built from UTC ticks, so each import gets its own file name.
             myWorksFileName = System.DateTime.UtcNow.Ticks + "_import";
@@ -820,14 +813,7 @@ public class ColoringController : MonoBehaviour
         // errors are only logged so that switching pages still goes ahead.
         if (drawableTextureContainer != null)
         {
-            try
-            {
-                localFilesController.SaveMyWorksImage(drawableTextureContainer.getTexture(), myWorksFileName);
-            }
-            catch (System.Exception e)
-            {
-                Debug.Log("SaveMyWorksImage failed on InitWithNamedResource:\n" + e.Message + "\n" + e.InnerException);
-            }
+            SaveMyWorksPageBeingLeft("InitWithNamedResource");
         }
 
         myWorksFileName = resourceName;
@@ -849,6 +835,22 @@ public class ColoringController : MonoBehaviour
         Texture2D texture = new Texture2D(1, 1);
         texture.LoadImage(textAsset.bytes);
         InitWithTexture(texture, true, false);
+    }
+
+    /// <summary>
+    /// Saves the current page under its My Works name. Errors are only logged, so that the page
+    /// change that calls this still goes ahead.
+    /// </summary>
+    private void SaveMyWorksPageBeingLeft(string caller)
+    {
+        try
+        {
+            localFilesController.SaveMyWorksImage(drawableTextureContainer.getTexture(), myWorksFileName);
+        }
+        catch (System.Exception e)
+        {
+            Debug.Log("SaveMyWorksImage failed on " + caller + ":\n" + e.Message + "\n" + e.InnerException);
+        }
     }
 
     private void InitWithTexture(Texture2D tex, bool convertToPureBW, bool useBradleyForBW)
@@ -1103,14 +1105,7 @@ public class ColoringController : MonoBehaviour
         precoloredSource = null;
         Texture2D tex = localFilesController.LoadImage(filename);
         // The page being left is saved under its old name, as on the other page changes.
-        try
-        {
-            localFilesController.SaveMyWorksImage(drawableTextureContainer.getTexture(), myWorksFileName);
-        }
-        catch (System.Exception e)
-        {
-            Debug.Log("SaveMyWorksImage failed on LoadMyWorksFile:\n" + e.Message + "\n" + e.InnerException);
-        }
+        SaveMyWorksPageBeingLeft("LoadMyWorksFile");
         myWorksFileName = localFilesController.ConvertFilenameToPageName(filename);
         InitWithTexture(tex, false, false);
         HideColoringPagesPicker();
